@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections.Generic;
+using LitJson;
+
+public class EffectEnable : Effect {
+	private Dictionary<string,object> param = new Dictionary<string, object>(){
+		{"action", "enable"},
+		{"time", 1},
+		{"delay", 0},
+		{"oncomplete", null}
+	};
+
+	public EffectEnable(Dictionary<string,object> param){
+		Libs.mergeParam(this.param, param);
+	}
+
+	public override void fire(){
+		string action = (string)param["action"];
+		GameSingleton.SceneManager.setTimeoutEffect(this, (float)param["delay"]);
+	}
+	
+	public override void delayFire(){
+		GameObject obj = (GameObject)param["target_object"];
+		if(param["action"] == "gravity"){
+			obj.GetComponent<BoxCollider>().enabled = true;
+			obj.GetComponent<Rigidbody>().useGravity = true;
+		}else if(param["action"] == "show"){
+			obj.SetActive(true);
+		}else if(param["action"] == "hide"){
+			obj.SetActive(false);
+		}
+
+		if(param["oncomplete"] != null){
+			GameSingleton.SceneManager.finishScenario((Scenario)param["oncompleteparams"]);
+		}
+	}
+
+}

@@ -1,0 +1,45 @@
+using UnityEngine; 
+using UnityEngine.UI;  
+
+ 
+public class ButtonImage : MonoBehaviour
+{ 
+	public string item_name = string.Empty;
+ 
+
+	void Start ()
+	{
+		Button button = GetComponent<Button> ();
+        
+       
+
+		button.onClick.AddListener (() => {
+				
+			Debug.Log ("Clicked."); 
+            
+            
+			if (item_name == string.Empty) {
+				return;
+			} 
+		
+			GameSingleton.SceneManager.waitJoystick(0.2f);
+			
+			string select_item_name = item_name;  
+            
+			GameSingleton.ItemManager.setSelectedItem (select_item_name , button.name);
+			GameSingleton.SceneManager.openItemSelect (false); 
+			
+			
+		});
+	}
+    
+	void Update ()
+	{
+	
+    
+	}
+	
+	public void OnClick ()
+	{
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine; 
+using UnityEngine.UI;  
+
+public class ButtonStageSelect : MonoBehaviour
+{
+		void Start ()
+		{
+				Button button = GetComponent<Button> ();
+
+
+				button.onClick.AddListener (() => {
+						string stage = "stage_" + SelectStageManager.selected_stage_id;
+						GameObject.Find ("SelectStageManager").GetComponent<SelectStageManager> ().goStage (stage);
+
+				});
+		}
+    
+		void Update ()
+		{
+	
+    
+		}
+}

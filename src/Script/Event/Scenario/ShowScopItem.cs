@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ShowScopItem: Scenario {
+    private GameObject item_obj;
+    override public void fire() {
+        EffectClip effect_clip = new EffectClip ();
+        GameObject event_obj = GameSingleton.EventManager.getTargetGameObject (param ["target_object"]);
+        event_obj.SetActive (true);
+        onComplete ();
+    }
+    // 終わったときに呼ばれる（必要ならオーバーライド）
+    public override void onComplete() {
+        GameObject.Find ("ItemView").transform.localPosition = Vector3.zero;
+        GameObject.Destroy (item_obj);
+        GameObject.Find ("MainCamera").GetComponent<MainCamera> ().followPlayer = true;
+        // 状態更新
+        GameSingleton.StatusManager.isNowEffect = false;
+        GameSingleton.EffectManager.setEffectScreen (false);
+        base.onComplete ();
+    }
+}

@@ -1,0 +1,74 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ClearArea1 : Scenario
+{
+
+	public ClearArea1()
+	{
+	}
+
+	public override void fire()
+	{
+		string clear = GameSingleton.EventManager.getVar ("clear_area_1");
+		if (clear == "true") {
+			onComplete ();
+			return;
+		}
+		GameSingleton.EventManager.setVar("clear_area_1", "true");
+
+		EffectClip clip = new EffectClip ();
+
+		GameObject ground =  GameObject.Find("area_1_ground");
+		GameObject area2 =  GameSingleton.EventManager.getTargetGameObject("area2");
+		area2.SetActive(true);
+
+		clip.add (new EffectAudio (new Dictionary<string, object> () {
+				{ "action", "play" },
+				{ "delay", 2f},
+				{ "volume", 1f },
+				{ "loop", true },
+				{ "clip", "stone_drag2" },
+			}));
+
+		clip.add (new EffectObject (new Dictionary<string, object> () {
+				{ "action", "position" },
+				{ "time", 20f },
+				{ "delay", 2f },
+				{ "y", 140f },
+				{ "target_object", ground },
+			}));
+		
+		clip.add (new EffectAudio (new Dictionary<string, object> () {
+				{ "action", "stop" },
+				{ "delay", 22f},
+				{ "oncomplete", "finishScenario" },
+				{ "oncompleteparams", this },
+				{ "oncompletetarget", GameSingleton.SceneManager.gameObject }
+			}));
+
+		clip.add (new EffectAudio (new Dictionary<string, object> () {
+				{ "action", "play" },
+				{ "delay", 22f},
+				{ "volume", 1f },
+				{ "loop", false },
+				{ "clip", "don_1" },
+			}));
+		
+		GameObject.Find ("BgmManager").GetComponent<BgmManager> ().play ("last");
+
+		GameSingleton.EffectManager.setEffectScreen (true);
+		GameSingleton.EffectManager.play(clip);
+	}
+
+	public override void onComplete()
+	{
+		Debug.Log ("oncomplete");
+		GameObject.Find ("MainCamera").GetComponent<MainCamera>().followPlayer = true;
+		GameSingleton.StatusManager.isNowEffect = false;
+		GameSingleton.EffectManager.setEffectScreen (false);
+
+		GameSingleton.EventManager.getTargetGameObject ("area1").SetActive (false);
+		base.onComplete ();
+	}
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class ClearArea4 : Scenario
+{
+
+	public ClearArea4()
+	{
+	}
+
+	public override void fire()
+	{
+		string clear = GameSingleton.EventManager.getVar ("clear_area_4");
+		if (clear == "true") {
+			onComplete ();
+			return;
+		}
+		GameSingleton.EventManager.setVar("clear_area_4", "true");
+
+		EffectClip clip = new EffectClip ();
+
+		GameObject ground =  GameSingleton.EventManager.getTargetGameObject("area_4_ground");
+		GameObject area5 =  GameSingleton.EventManager.getTargetGameObject("area5");
+		area5.SetActive(true);
+
+		clip.add (new EffectAudio (new Dictionary<string, object> () {
+				{ "action", "play" },
+				{ "delay", 2f},
+				{ "volume", 1f },
+				{ "loop", true },
+				{ "clip", "stone_drag2" },
+			}));
+
+		clip.add (new EffectObject (new Dictionary<string, object> () {
+				{ "action", "position" },
+				{ "time", 20f },
+				{ "delay", 2f },
+				{ "y", 190f },
+				{ "target_object", ground },
+			}));
+
+		clip.add (new EffectAudio (new Dictionary<string, object> () {
+				{ "action", "stop" },
+				{ "delay", 22f},
+				{ "oncomplete", "finishScenario" },
+				{ "oncompleteparams", this },
+				{ "oncompletetarget", GameSingleton.SceneManager.gameObject }
+			}));
+
+		clip.add (new EffectAudio (new Dictionary<string, object> () {
+				{ "action", "play" },
+				{ "delay", 22f},
+				{ "volume", 1f },
+				{ "loop", false },
+				{ "clip", "don_1" },
+			}));
+
+		GameSingleton.EffectManager.setEffectScreen (true);
+		GameSingleton.EffectManager.play(clip);
+
+		GameObject.Find ("BgmManager").GetComponent<BgmManager> ().stop ();
+
+	}
+
+	public override void onComplete()
+	{
+		Debug.Log ("oncomplete");
+		GameObject.Find ("MainCamera").GetComponent<MainCamera>().followPlayer = true;
+		GameSingleton.StatusManager.isNowEffect = false;
+		GameSingleton.EffectManager.setEffectScreen (false);
+
+		GameSingleton.EventManager.getTargetGameObject ("area4").SetActive (false);
+		base.onComplete ();
+	}
+}
