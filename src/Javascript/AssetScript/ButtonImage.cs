@@ -9,7 +9,7 @@ public class ButtonImage : MonoBehaviour
 
 	void Start ()
 	{
-		Button button = GetComponent<Button> ();
+		UnityEngine.UI.Button button = GetComponent<UnityEngine.UI.Button> ();
         
        
 

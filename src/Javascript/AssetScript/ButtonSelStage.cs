@@ -5,7 +5,7 @@ public class ButtonStageSelect : MonoBehaviour
 {
 		void Start ()
 		{
-				Button button = GetComponent<Button> ();
+				UnityEngine.UI.Button button = GetComponent<UnityEngine.UI.Button> ();
 
 
 				button.onClick.AddListener (() => {

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public abstract class Surface : MonoBehaviour {
+
+	public abstract void clickSurface();
+
+}
