@@ -75,6 +75,7 @@ public static partial class UnityPlayer
 			GUI.pressed = string.Join(" ", word.Skip(1));
 			break;
 		case "wait":
+			// the last of its frames is the one that follows every command
 			for (int i = (int)Math.Round(float.Parse(word[1]) / Time.deltaTime); i > 1 && !Application.quit; i--) Engine.frame();
 			break;
 		case "show":

@@ -200,11 +200,9 @@ namespace UnityEngine
 			loaded.Remove((path, typeof(GameObject)));
 		}
 
-		public static Object Load(string path)
-		{
-			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
-			return Load(path, File.Exists(file) ? typeof(TextAsset) : typeof(GameObject));
-		}
+		static string file(string path) { return Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json"); }
+
+		public static Object Load(string path) { return Load(path, File.Exists(file(path)) ? typeof(TextAsset) : typeof(GameObject)); }
 
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
@@ -214,9 +212,8 @@ namespace UnityEngine
 		{
 			if (loaded.TryGetValue((path, type), out Object asset)) return asset;
 			if (type == typeof(TextAsset)) {
-				string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
-				if (!File.Exists(file)) return null;
-				asset = new TextAsset { text = File.ReadAllText(file), name = path };
+				if (!File.Exists(file(path))) return null;
+				asset = new TextAsset { text = File.ReadAllText(file(path)), name = path };
 			} else if (type == typeof(GameObject)) {
 				Engine.assets++;
 				try {
