@@ -25,13 +25,14 @@ public static partial class UnityPlayer
 		}
 	}
 
-	// registers the scenes and prefabs, then loads the first scene
+	// registers the scenes and prefabs, then loads the first scene and runs its first frame
 	public static void boot()
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		register();
 		Application.quit = false;
 		Application.LoadLevel("title");
+		Engine.frame();
 		Engine.frame();
 	}
 

@@ -13,7 +13,6 @@ public class JobTests
 	public void Title_fades_in_and_a_tap_starts_the_map()
 	{
 		Game.Start();
-		Game.Play("wait 0.1");
 		Assert.Equal("Bgm/title", Game.Audio("BgmTitle").clip.name);
 		Assert.Equal("Image/ui/title", Game.Sprite("TitleImage"));
 		Game.Play("wait 2.1");

@@ -14,7 +14,6 @@ public class RuleTests
 	public void A_cleared_game_changes_the_title_and_taps_wait_for_the_fade_in()
 	{
 		Game.Start("{\"dicStageInfo\":{\"stage_18\":{\"stage_id\":\"stage_18\",\"isClear\":true}},\"dicItem\":{}}");
-		Game.Play("wait 0.1");
 		Assert.Equal("Image/ui/title_clear", Game.Sprite("TitleImage"));
 		Assert.Equal("Bgm/fune", Game.Audio("BgmTitle").clip.name);
 		Game.Play("tap");
@@ -25,7 +24,7 @@ public class RuleTests
 	public void Reset_deletes_the_save_file()
 	{
 		Game.Start("{}");
-		Game.Play("wait 0.1", "press ButtonInitialize");
+		Game.Play("press ButtonInitialize");
 		Assert.False(File.Exists(Game.saveFolder + "/Tactics/setting.dat"));
 		Assert.True(Game.Audio("SoundStart").isPlaying);
 	}
