@@ -64,6 +64,16 @@ public class ScenarioTests
 		Assert.False(Game.Effect);
 	}
 
+	[Fact]
+	public void A_camera_move_ends_once_when_the_camera_is_back()
+	{
+		Game.Stage("test_generic");
+		float x = Game.Find("block").transform.position.x;
+		Game.Tap("tap_move_camera", 10);
+		Assert.Equal(x + 3, Game.Find("block").transform.position.x, 3);
+		Assert.False(Game.Effect);
+	}
+
 	// job 13: the stage puzzles
 
 	[Fact]

@@ -57,7 +57,7 @@ public class MoveGround : Scenario{
 		clip.add(new EffectAudio( new Dictionary<string, object>(){
 			{"action", "stop"},
 			{"delay", 2.0f + delay_5},
-			{"oncomplete", "finishScenario"},
+			{"oncomplete", camera ? null : "finishScenario"},
 			{"oncompleteparams", this},
 			{"oncompletetarget", GameSingleton.SceneManager.gameObject},
 			
