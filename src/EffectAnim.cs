@@ -6,7 +6,7 @@ public class EffectAnim : Effect {
 	private Dictionary<string,object> param = new Dictionary<string, object>(){
 		{"action", "play"},
 		{"time", 1},
-		{"delay", 0},
+		{"delay", 0f},
 		{"clip", string.Empty},
 		{"volume", 0.5},
 		{"loop", false},

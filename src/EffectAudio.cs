@@ -6,9 +6,9 @@ public class EffectAudio : Effect {
 	private Dictionary<string,object> param = new Dictionary<string, object>(){
 		{"action", "play"},
 		{"time", 1},
-		{"delay", 0},
+		{"delay", 0f},
 		{"clip", string.Empty},
-		{"volume", 0.5},
+		{"volume", 0.5f},
 		{"loop", false},
 		{"easeType", iTween.EaseType.linear},
 		{"oncomplete", null},

@@ -6,7 +6,7 @@ public class EffectEnable : Effect {
 	private Dictionary<string,object> param = new Dictionary<string, object>(){
 		{"action", "enable"},
 		{"time", 1},
-		{"delay", 0},
+		{"delay", 0f},
 		{"oncomplete", null}
 	};
 
@@ -21,12 +21,12 @@ public class EffectEnable : Effect {
 	
 	public override void delayFire(){
 		GameObject obj = (GameObject)param["target_object"];
-		if(param["action"] == "gravity"){
+		if((string)param["action"] == "gravity"){
 			obj.GetComponent<BoxCollider>().enabled = true;
 			obj.GetComponent<Rigidbody>().useGravity = true;
-		}else if(param["action"] == "show"){
+		}else if((string)param["action"] == "show"){
 			obj.SetActive(true);
-		}else if(param["action"] == "hide"){
+		}else if((string)param["action"] == "hide"){
 			obj.SetActive(false);
 		}
 

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 public class EffectEnding : Effect {
 	private Dictionary<string,object> param = new Dictionary<string, object>(){
 		{"time", 1},
-		{"delay", 0},
+		{"delay", 0f},
 		{"action", "show"},
 		{"type", "white"},
 		{"easeType", iTween.EaseType.linear},

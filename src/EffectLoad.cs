@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class EffectLoad : Effect {
 	private Dictionary<string,object> param = new Dictionary<string, object>(){
 		{"scene",string.Empty},
-		{"delay", 0},
+		{"delay", 0f},
 		{"oncomplete", null}
 	};
 

@@ -7,7 +7,7 @@ public class EffectNend : Effect {
 	private Dictionary<string,object> param = new Dictionary<string, object>(){
 		{"action", "enable"},
 		{"time", 1},
-		{"delay", 0},
+		{"delay", 0f},
 		{"oncomplete", null}
 	};
 
@@ -22,9 +22,9 @@ public class EffectNend : Effect {
 	
 	public override void delayFire(){
 		GameObject obj = (GameObject)param["target_object"];
-		if(param["action"] == "show"){
+		if((string)param["action"] == "show"){
 			obj.GetComponent<NendAdBanner>().Show();
-		}else if(param["action"] == "hide"){
+		}else if((string)param["action"] == "hide"){
 			obj.GetComponent<NendAdBanner>().Hide();
 		}
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -122,6 +123,35 @@ public class RuleTests
 		Assert.Contains("イベント:no_such_eventは見つかりません", Game.Tap("ground_1", 0.1f));
 		Game.Play("enter ground_6/hover_event Player");
 		Assert.False(Game.Effect);
+	}
+
+	// effects
+
+	[Fact]
+	public void Effects_run_on_their_default_delay_and_volume_and_take_an_action_read_from_data()
+	{
+		Game.Stage("test_generic");
+		Dictionary<string, object> data = (Dictionary<string, object>)MiniJSON.Json.Deserialize("{\"show\": \"show\", \"hide\": \"hide\"}");
+		GameObject item = Game.Find("wall_item").transform.Find("item").gameObject;
+		EffectClip clip = new EffectClip();
+		clip.add(new EffectEnable(new Dictionary<string, object> { { "action", data["show"] }, { "target_object", item } }));
+		clip.add(new EffectNend(new Dictionary<string, object> { { "action", data["hide"] }, { "target_object", Game.Find("NendAdBanner") } }));
+		clip.add(new EffectAudio(new Dictionary<string, object> { { "clip", "find1" } }));
+		clip.add(new EffectAnim(new Dictionary<string, object> { { "anim", "OpenDoor" }, { "target_object", Game.Find("door_1") } }));
+		clip.add(new EffectEnding(new Dictionary<string, object> { { "action", "image" }, { "file", "Image/ending/end_f" } }));
+		GameSingleton.EffectManager.play(clip);
+		Game.Play("wait 0.1");
+		Assert.True(item.activeSelf);
+		Assert.False(Game.Find("NendAdBanner").GetComponent<NendUnityPlugin.AD.NendAdBanner>().enabled);
+		Assert.Equal("Sound/find1", Game.Audio("SceneManager").lastOneShot.name);
+		Assert.Equal(0.5f, Game.Audio("SceneManager").volume);
+		Assert.Equal("OpenDoor", Game.Find("door_1").GetComponent<Animation>().playing);
+		Assert.Equal("Image/ending/end_f", Game.Sprite("EndingImage"));
+		clip = new EffectClip();
+		clip.add(new EffectLoad(new Dictionary<string, object> { { "scene", "review" } }));
+		GameSingleton.EffectManager.play(clip);
+		Game.Play("wait 0.1");
+		Assert.NotNull(Game.Find("Review"));
 	}
 
 	// turning the stage

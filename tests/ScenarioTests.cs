@@ -219,6 +219,7 @@ public class ScenarioTests
 		foreach (string tap in new[] { "1", "2", "3" }) Game.Tap("tap_pop_" + tap, 0.1f);
 		Game.Tap("tap_pop_4", 6);
 		Assert.Equal(30, Game.Find("sea").transform.position.z, 3);
+		Assert.Equal("180", Game.Var("rotate_1")); // pop_4 completes once: its trigger_event turns piller_1 once
 		Assert.Equal("on", Game.Var("move_sea_done"));
 		Assert.False(Game.Effect);
 	}

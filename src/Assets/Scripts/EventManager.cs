@@ -28,6 +28,7 @@ public class EventManager
 
 		jsonData = Json.Deserialize(loadTextAsset.text) as Dictionary<string,object>;
 
+		dicEventObject.Clear();
 		IDictionary json_data = (IDictionary)jsonData["event"];
 		foreach (string key in json_data.Keys) {
 			IDictionary event_param = (IDictionary)json_data[key];
@@ -64,6 +65,7 @@ public class EventManager
 	public void initEventTarget()
 	{
 		GameObject[] objs = GameObject.FindGameObjectsWithTag("EventTarget");
+		dicEventTarget.Clear();
 		
 		foreach (GameObject obj in objs) {
 		EventTarget target = obj.GetComponentInChildren<EventTarget>();

@@ -165,13 +165,14 @@ public class SaveManager
 			sobj = new SaveObject();
 		} else {
 			FileStream file = new FileStream(filepath,FileMode.Open,FileAccess.Read);
-			StreamReader reader = new StreamReader(filepath, System.Text.Encoding.Default);
-		
-			string json_string = reader.ReadToEnd();
-			sobj = JsonMapper.ToObject<SaveObject>(json_string);
-		
-			reader.Close();
-			file.Close();
+			StreamReader reader = new StreamReader(file, System.Text.Encoding.Default);
+			try {
+				string json_string = reader.ReadToEnd();
+				sobj = JsonMapper.ToObject<SaveObject>(json_string);
+			} finally {
+				reader.Close();
+				file.Close();
+			}
 		}
 	}
 }

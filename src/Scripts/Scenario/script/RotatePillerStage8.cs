@@ -39,6 +39,8 @@ public class RotatePillerStage8 : Scenario
 		if( rotate_1 == "0" && rotate_2 == "0" && rotate_3 == "0"){
 			Debug.Log ("OK ! ");
 			GameSingleton.EventManager.setVar("rotate_ready", "OK");
+		}else{
+			GameSingleton.EventManager.setVar("rotate_ready", "");
 		}
 		
 		clip.add(new EffectCamera(new Dictionary<string, object>(){

@@ -61,7 +61,6 @@ public class PopGroundStage15 : Scenario
                 {
                     Debug.Log("CLEAR!!!!!!!!!!!");
                     GameSingleton.EventManager.fireEvent("move_sea_4", this.gameObj);
-                    onComplete();
                 }
                 break;
 
