@@ -65,9 +65,9 @@ public class Ground : MonoBehaviour
 
 			hover_object = instance;
 
-			HoverEvent button = parent.GetComponentInChildren<HoverEvent> ();
-			button.fire_event_enter = fire_event + "_enter";
-			button.fire_event_exit = fire_event + "_exit";
+			HoverEvent hover_event = parent.GetComponentInChildren<HoverEvent> ();
+			hover_event.fire_event_enter = fire_event + "_enter";
+			hover_event.fire_event_exit = fire_event + "_exit";
 		
 		} else if (ground_type == "trigger_event") {
 			GameObject parent = gameObject;
@@ -82,9 +82,9 @@ public class Ground : MonoBehaviour
 			instance.transform.localPosition = new Vector3 (0f, 3.21f, 0f);
 			
 						
-			TriggerEvent button = parent.GetComponentInChildren<TriggerEvent> ();
-			button.fire_event_enter = fire_event + "_enter";
-			button.fire_event_exit = fire_event + "_exit";
+			TriggerEvent trigger_event = parent.GetComponentInChildren<TriggerEvent> ();
+			trigger_event.fire_event_enter = fire_event + "_enter";
+			trigger_event.fire_event_exit = fire_event + "_exit";
 			
 		}
 	}

@@ -43,10 +43,10 @@ public class HoverEvent : MonoBehaviour {
 			done_trigger = true;
 
 			// 沈める
-			GameObject test = gameObject.transform.parent.gameObject;
-			Vector3 testee = test.transform.position;
-			testee.y -= 2.0f;
-			test.transform.position = testee;
+			GameObject ground = gameObject.transform.parent.gameObject;
+			Vector3 ground_position = ground.transform.position;
+			ground_position.y -= 2.0f;
+			ground.transform.position = ground_position;
 
 
 			GameObject player = GameObject.Find ("Player");
@@ -83,10 +83,10 @@ public class HoverEvent : MonoBehaviour {
 			Debug.Log (fire_event_exit);
 
 			// 戻す
-			GameObject test = gameObject.transform.parent.gameObject;
-			Vector3 testee = test.transform.position;
-			testee.y += 2.0f;
-			test.transform.position = testee;
+			GameObject ground = gameObject.transform.parent.gameObject;
+			Vector3 ground_position = ground.transform.position;
+			ground_position.y += 2.0f;
+			ground.transform.position = ground_position;
 
 			GameObject player = GameObject.Find ("Player");
 			player.GetComponent<Rigidbody> ().drag = 10.0f;

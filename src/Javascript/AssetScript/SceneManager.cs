@@ -37,8 +37,8 @@ public class SceneManager : MonoBehaviour
 		
 				if (stage != string.Empty && !GameManager.develop) {
 						GameObject stage_base = Resources.Load ("Stage/" + stage) as GameObject;
-						GameObject instance_stage_1 = (GameObject)Object.Instantiate (stage_base);
-						instance_stage_1.transform.parent = GameObject.Find ("Stage").gameObject.transform;
+						GameObject instance_stage = (GameObject)Object.Instantiate (stage_base);
+						instance_stage.transform.parent = GameObject.Find ("Stage").gameObject.transform;
 			
 				} else {
 						Debug.Log ("Develop Mode ==============");

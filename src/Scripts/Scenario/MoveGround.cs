@@ -24,7 +24,7 @@ public class MoveGround : Scenario{
 		}
 
 		// クレイモア達大きな石をカメラでみせる力世のため
-		float delay_5 = 0.0f;
+		float camera_delay = 0.0f;
 		if (camera) {
 			clip.add(new EffectCamera( new Dictionary<string, object>(){
 				{"action", "move"},
@@ -32,13 +32,13 @@ public class MoveGround : Scenario{
 				{"target_object", target_ground},
 				
 			}));
-			delay_5 = 2.0f;
+			camera_delay = 2.0f;
 		}
 
 
 		clip.add(new EffectAudio( new Dictionary<string, object>(){
 			{"action", "play"},
-			{"delay", 0.0f + delay_5},
+			{"delay", 0.0f + camera_delay},
 			{"volume", 1.0f},
 			{"loop", true},
 			{"clip", "stone_drag2"},
@@ -47,7 +47,7 @@ public class MoveGround : Scenario{
 
 		clip.add(new EffectObject( new Dictionary<string, object>(){
 			{"action", "position"},
-			{"delay", 0.0f + delay_5},
+			{"delay", 0.0f + camera_delay},
 			{"time", 2.0f},
 			{direction, num},
 			{"target_object", target_ground},
@@ -56,7 +56,7 @@ public class MoveGround : Scenario{
 		
 		clip.add(new EffectAudio( new Dictionary<string, object>(){
 			{"action", "stop"},
-			{"delay", 2.0f + delay_5},
+			{"delay", 2.0f + camera_delay},
 			{"oncomplete", camera ? null : "finishScenario"},
 			{"oncompleteparams", this},
 			{"oncompletetarget", GameSingleton.SceneManager.gameObject},
@@ -67,7 +67,7 @@ public class MoveGround : Scenario{
 			clip.add(new EffectCamera( new Dictionary<string, object>(){
 				{"action", "move"},
 				{"time", 2.0f},
-				{"delay", 2.0f + delay_5},
+				{"delay", 2.0f + camera_delay},
 				{"target_object", GameObject.Find("Player")},
 				{"oncomplete", "finishScenario"},
 				{"oncompleteparams", this},

@@ -17,8 +17,8 @@ public class OpenDoor: Scenario {
         GameObject door_left = event_obj.transform.Find ("door/left").gameObject;
         GameObject door_right = event_obj.transform.Find ("door/right").gameObject;
         // 地形を置く
-        GameObject piller_a = event_obj.transform.Find ("door/Plane").gameObject;
-        piller_a.GetComponent<MeshCollider> ().enabled = true;
+        GameObject door_plane = event_obj.transform.Find ("door/Plane").gameObject;
+        door_plane.GetComponent<MeshCollider> ().enabled = true;
         // カギ音
         effect_clip.add (new EffectAudio (new Dictionary<string, object> () {
                 { "action", "play" },

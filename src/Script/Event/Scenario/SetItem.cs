@@ -10,9 +10,9 @@ public class SetItem: Scenario {
         Debug.Log ("SET ITEM");
         Debug.Log (event_name);
         // 使うPrefabをロードする
-        GameObject item_obj_ = (GameObject)Resources.Load ("Prefab/item/" + item_name);
+        GameObject item_prefab = (GameObject)Resources.Load ("Prefab/item/" + item_name);
         // そのInstance作る
-        GameObject item = (GameObject)GameObject.Instantiate (item_obj_);
+        GameObject item = (GameObject)GameObject.Instantiate (item_prefab);
         // 場所を変える
         Vector3 position = event_obj.transform.position;
         position.y = position.y - 2.5f;
