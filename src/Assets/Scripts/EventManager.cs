@@ -24,7 +24,7 @@ public class EventManager
 	//JSON読み込み
 	public void setStage(string stage_id)
 	{
-		TextAsset loadTextAsset = (TextAsset)Resources.Load("EventMap/" + stage_id) as TextAsset;
+		TextAsset loadTextAsset = Resources.Load("EventMap/" + stage_id) as TextAsset;
 
 		jsonData = Json.Deserialize(loadTextAsset.text) as Dictionary<string,object>;
 
@@ -110,7 +110,7 @@ public class EventManager
 
 		
 		//演出フラグをたてる。入力をおろさない。
-		GameSingleton.StatusManager.isNowEffect = true;;
+		GameSingleton.StatusManager.isNowEffect = true;
 
 		//スクリプトにgameObjectをセット
 		scenario.setGameObject(gameObj);

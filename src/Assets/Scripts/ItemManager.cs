@@ -116,7 +116,7 @@ public class ItemManager
 		//もし,選択済のアイテムがあったら(button_object_name)
 		if(selected_button_object_name != string.Empty && haveItem(selected_item_name)) {
 			//選択中を戻す. まだ取れるアイテムは選択してない状態に戻します。
-			UnityEngine.UI.Button button = GameObject.Find(selected_button_object_name).gameObject.GetComponent<UnityEngine.UI.Button>();
+			UnityEngine.UI.Button button = GameObject.Find(selected_button_object_name).GetComponent<UnityEngine.UI.Button>();
 			Sprite spr = Resources.Load<Sprite>("Image/item/" + selected_item_name);
 			button.GetComponent<Image>().sprite = spr;
 		}
@@ -130,7 +130,7 @@ public class ItemManager
 			selectObject.GetComponent<Image>().sprite = spr;
 
 			//押したケツ
-			UnityEngine.UI.Button button = GameObject.Find(button_object_name).gameObject.GetComponent<UnityEngine.UI.Button>();
+			UnityEngine.UI.Button button = GameObject.Find(button_object_name).GetComponent<UnityEngine.UI.Button>();
 
 			Sprite spr2 = Resources.Load<Sprite>("Image/item/" + item_name + "_selected");
 			button.GetComponent<Image>().sprite = spr;

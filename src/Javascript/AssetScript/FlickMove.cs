@@ -89,7 +89,7 @@ public class FlickMove : MonoBehaviour
 			}
 		}
        
-		Vector3 trans_position = map_object.transform.position;;
+		Vector3 trans_position = map_object.transform.position;
 
 		if(map_object.transform.position.x < -2){
 			trans_position.x = -2;		

@@ -38,7 +38,7 @@ public class SceneManager : MonoBehaviour
 				if (stage != string.Empty && !GameManager.develop) {
 						GameObject stage_base = Resources.Load ("Stage/" + stage) as GameObject;
 						GameObject instance_stage = (GameObject)Object.Instantiate (stage_base);
-						instance_stage.transform.parent = GameObject.Find ("Stage").gameObject.transform;
+						instance_stage.transform.parent = GameObject.Find ("Stage").transform;
 			
 				} else {
 						Debug.Log ("Develop Mode ==============");
@@ -247,7 +247,7 @@ public class SceneManager : MonoBehaviour
 				dialogHintCanvas.SetActive (false);
 
 			
-				GameObject.Find ("UnityAds").gameObject.GetComponent<UnityAdsScript> ().showAD ();
+				GameObject.Find ("UnityAds").GetComponent<UnityAdsScript> ().showAD ();
       
 
 		}
@@ -409,7 +409,7 @@ public class SceneManager : MonoBehaviour
 				setWallOpacity ("show");//完了時に表示す 
             
 				//プレイヤーの向きも合わせる
-				stage.gameObject.transform.Find ("Player").GetComponent<Player> ().setTurn (rad);
+				stage.transform.Find ("Player").GetComponent<Player> ().setTurn (rad);
 				GameSingleton.StatusManager.isNowTurnGround = false;
 		}
 		private IEnumerator setTimeoutWallOpacity ()

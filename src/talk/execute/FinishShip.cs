@@ -14,11 +14,11 @@ public class FinishShip : Scenario
 
 		EffectClip clip = new EffectClip ();
 
-		GameObject obj = GameSingleton.EventManager.getTargetGameObject ("sea").gameObject;
+		GameObject obj = GameSingleton.EventManager.getTargetGameObject ("sea");
 
 		if (action == "clear") {
 			GameSingleton.EventManager.setVar ("finish_ship", "on");
-			GameObject under =  GameSingleton.EventManager.getTargetGameObject ("under_ground").gameObject;
+			GameObject under =  GameSingleton.EventManager.getTargetGameObject ("under_ground");
 
 			under.SetActive(true);
 
@@ -112,7 +112,7 @@ public class FinishShip : Scenario
 
 		string action = param ["action"];
 		if (action == "clear") {
-			GameObject obj = GameSingleton.EventManager.getTargetGameObject ("sea").gameObject;
+			GameObject obj = GameSingleton.EventManager.getTargetGameObject ("sea");
 			obj.SetActive (false);
 		}
 	

@@ -103,7 +103,7 @@ public class PlayEnding : Scenario
 
 		clip.add (new EffectEnable (new Dictionary<string, object> () {
 				{ "action", "hide"},
-				{ "target_object", GameObject.Find ("CanvasEffect").gameObject },
+				{ "target_object", GameObject.Find ("CanvasEffect") },
 				{ "delay", 45f },
 		}));
 

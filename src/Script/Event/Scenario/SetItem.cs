@@ -19,7 +19,7 @@ public class SetItem: Scenario {
         event_obj.transform.position = position;
         item.transform.position = position;
         item.layer = 5;
-        item.transform.parent = event_obj.gameObject.transform;
+        item.transform.parent = event_obj.transform;
         GameSingleton.ItemManager.release (item_name);
     }
     // 終わったときに呼ばれる（必要ならオーバーライド）

@@ -17,9 +17,9 @@ public class ShowWallHintStage6 : Scenario
 		float y_rotate = float.Parse(param["y"]);
 		
 		if( y_rotate == 90.0f){
-			((Renderer)GameSingleton.EventManager.getTargetGameObject("shield_1").GetComponent<MeshRenderer>()).enabled = true;
-			((Renderer)GameSingleton.EventManager.getTargetGameObject("shield_2").GetComponent<MeshRenderer>()).enabled = true;
-			((Renderer)GameSingleton.EventManager.getTargetGameObject("shield_3").GetComponent<MeshRenderer>()).enabled = true;
+			GameSingleton.EventManager.getTargetGameObject("shield_1").GetComponent<MeshRenderer>().enabled = true;
+			GameSingleton.EventManager.getTargetGameObject("shield_2").GetComponent<MeshRenderer>().enabled = true;
+			GameSingleton.EventManager.getTargetGameObject("shield_3").GetComponent<MeshRenderer>().enabled = true;
 		}
 		
 		clip.add(new EffectCamera(new Dictionary<string, object>(){
@@ -78,9 +78,9 @@ public class ShowWallHintStage6 : Scenario
 	public override void onComplete(){
 		
 		if( param["y"] == "0"){
-			((Renderer)GameSingleton.EventManager.getTargetGameObject("shield_1").GetComponent<MeshRenderer>()).enabled = false;
-			((Renderer)GameSingleton.EventManager.getTargetGameObject("shield_2").GetComponent<MeshRenderer>()).enabled = false;
-			((Renderer)GameSingleton.EventManager.getTargetGameObject("shield_3").GetComponent<MeshRenderer>()).enabled = false;
+			GameSingleton.EventManager.getTargetGameObject("shield_1").GetComponent<MeshRenderer>().enabled = false;
+			GameSingleton.EventManager.getTargetGameObject("shield_2").GetComponent<MeshRenderer>().enabled = false;
+			GameSingleton.EventManager.getTargetGameObject("shield_3").GetComponent<MeshRenderer>().enabled = false;
 		}
 		
 		GameObject.Find("MainCamera").GetComponent<MainCamera>().followPlayer = true;

@@ -28,10 +28,10 @@ public class MoveSea : Scenario
         //エフェクト用クリップ
         EffectClip clip = new EffectClip();
 
-        GameObject sea = GameSingleton.EventManager.getTargetGameObject("sea").gameObject;
+        GameObject sea = GameSingleton.EventManager.getTargetGameObject("sea");
         float sea_pos = float.Parse(param["y"]);
         float audio_len = 5f;
-        GameObject obstacle = GameSingleton.EventManager.getTargetGameObject("sea_obstacle_" + id).gameObject;
+        GameObject obstacle = GameSingleton.EventManager.getTargetGameObject("sea_obstacle_" + id);
         obstacle.SetActive(false);
 
         if (id == "3")
@@ -44,7 +44,7 @@ public class MoveSea : Scenario
             }
             audio_len = 10f;
             //表面流木
-            GameObject top_target = GameSingleton.EventManager.getTargetGameObject("move_board").gameObject;
+            GameObject top_target = GameSingleton.EventManager.getTargetGameObject("move_board");
 
             clip.add(new
                 EffectObject(new Dictionary<string, object>
