@@ -21,7 +21,6 @@ public class EffectAudio : Effect {
 	}
 
 	public override void fire(){
-		string action = (string)param["action"];
 		GameSingleton.SceneManager.setTimeoutEffect(this, (float)param["delay"]);
 	}
 	

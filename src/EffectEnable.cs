@@ -15,7 +15,6 @@ public class EffectEnable : Effect {
 	}
 
 	public override void fire(){
-		string action = (string)param["action"];
 		GameSingleton.SceneManager.setTimeoutEffect(this, (float)param["delay"]);
 	}
 	

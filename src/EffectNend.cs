@@ -16,7 +16,6 @@ public class EffectNend : Effect {
 	}
 
 	public override void fire(){
-		string action = (string)param["action"];
 		GameSingleton.SceneManager.setTimeoutEffect(this, (float)param["delay"]);
 	}
 	

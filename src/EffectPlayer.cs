@@ -54,7 +54,6 @@ public class EffectPlayer : Effect {
 			}
 			iTween.MoveBy(player, ht1);
 		}else{
-			string ob = (string)param["target_object"];
 			iTween.RotateTo(player, iTween.Hash( "y", 400, "time", param["time"], "easetype", iTween.EaseType.easeInQuad ) );
 		}
 		

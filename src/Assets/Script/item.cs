@@ -62,7 +62,6 @@ public class Item : MonoBehaviour {
 			GameSingleton.StatusManager.isNowEffect = true;
 			getItem.setParam(new Dictionary<string, string>{
 				{"item_name", item_prefab},
-				{"bbb", "ccc"},
 			});
 			getItem.fire();
 

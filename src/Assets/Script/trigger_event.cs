@@ -32,9 +32,6 @@ public class TriggerEvent : MonoBehaviour {
 
 		if(collision.gameObject.name == "Player"){
 
-			GameObject rabbit = GameObject.Find("Stage/Player/Girl/FoxyGirl_Static");
-
-
 			done_trigger = true;
 
 

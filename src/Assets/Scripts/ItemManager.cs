@@ -132,7 +132,6 @@ public class ItemManager
 			//押したケツ
 			UnityEngine.UI.Button button = GameObject.Find(button_object_name).GetComponent<UnityEngine.UI.Button>();
 
-			Sprite spr2 = Resources.Load<Sprite>("Image/item/" + item_name + "_selected");
 			button.GetComponent<Image>().sprite = spr;
 			selected_item_name = item_name;
 			selected_button_object_name = button_object_name;

@@ -24,9 +24,7 @@ public class ButtonImage : MonoBehaviour
 		
 			GameSingleton.SceneManager.waitJoystick(0.2f);
 			
-			string select_item_name = item_name;  
-            
-			GameSingleton.ItemManager.setSelectedItem (select_item_name , button.name);
+			GameSingleton.ItemManager.setSelectedItem (item_name , button.name);
 			GameSingleton.SceneManager.openItemSelect (false); 
 			
 			

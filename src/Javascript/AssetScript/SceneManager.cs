@@ -108,7 +108,6 @@ public class SceneManager : MonoBehaviour
 				if (isStageTurnning) {
 						GameObject player = GameObject.Find ("Player");
 
-						Vector3 pos = stage.transform.position;
 						float gY = stage.transform.eulerAngles.y;
 						Vector3 norm = new Vector3 (player.transform.position.x, 0, player.transform.position.y);
 
@@ -340,9 +339,6 @@ public class SceneManager : MonoBehaviour
 				GameSingleton.StatusManager.isNowTurnGround = true;
 				//向きを変える間はジョイスティック入力禁止
 				waitJoystick ();
-		
-				//ステージのGameObjectを設定
-				GameObject g_stage = stage;
 		
 				//回転中なら何もしない
 				if (isStageTurnning) {

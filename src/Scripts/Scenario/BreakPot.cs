@@ -10,10 +10,6 @@ public class BreakPot : Scenario{
 
 	public override void fire(){
 
-		EffectClip clip = new EffectClip();
-
-		GameObject item_obj = (GameObject)Resources.Load("Prefab/item/hammer");
-	
 		Debug.Log (gameObj.name);
 		gameObj.transform.Find("Pot").gameObject.SetActive(false);
 		GameSingleton.AudioManager.play ("break_pot", 0.5f, false);

@@ -120,13 +120,4 @@ public class FinishShip : Scenario
 	}
 	
 
-	void Start()
-	{
-	}
-
-
-	void Update()
-	{
-	}
-
 }

@@ -9,8 +9,6 @@ public class TalkOpenBridge : Scenario
 
 	public override void fire()
 	{
-		EffectClip clip = new EffectClip ();
-
 		string action = param ["action"];
 
 		if (action == "exit") {

@@ -14,7 +14,6 @@ public class OpenTakaraScop: Scenario {
         GameSingleton.AudioManager.play ("key_open", 0.5f, false);
         // ドア音
         GameSingleton.AudioManager.play ("door_open", 0.5f, false);
-        GameObject parent = gameObj.transform.parent.gameObject;
         // カギ消す
         GameObject key = takara.transform.Find ("lock_key").gameObject;
         key.SetActive (false);

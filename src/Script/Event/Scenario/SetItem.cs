@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class SetItem: Scenario {
     override public void fire() {
-        EffectClip effect_clip = new EffectClip ();
         GameObject event_obj = GameSingleton.EventManager.getTargetGameObject (param ["target_object"]);
         string event_name = param ["trigger_event"];
         string item_name = param ["item"];

@@ -3,7 +3,6 @@ using UnityEngine;
 public class ShowScopHint: Scenario {
     private GameObject item_obj;
     override public void fire() {
-        EffectClip effect_clip = new EffectClip ();
         // ヒントの表示
         GameObject hint = gameObj.transform.Find("hint").gameObject;
         hint.SetActive (true);

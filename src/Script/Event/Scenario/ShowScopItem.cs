@@ -3,7 +3,6 @@ using UnityEngine;
 public class ShowScopItem: Scenario {
     private GameObject item_obj;
     override public void fire() {
-        EffectClip effect_clip = new EffectClip ();
         GameObject event_obj = GameSingleton.EventManager.getTargetGameObject (param ["target_object"]);
         event_obj.SetActive (true);
         onComplete ();

@@ -21,9 +21,6 @@ public class PopGroundStage15 : Scenario
 
     public override void fire()
     {
-        //エフェクト用クリップ
-        EffectClip clip = new EffectClip();
-
         // パラメータ取得
         string id = param["id"];
         if (id == "0")
