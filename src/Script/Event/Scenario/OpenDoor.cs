@@ -8,8 +8,8 @@ public class OpenDoor: Scenario {
         string target_object = param ["target_object"];
         GameObject event_obj = GameSingleton.EventManager.getTargetGameObject (target_object);
         // イベントオブジェクトにアニメーションをさせる
-        Animation a = event_obj.GetComponent<Animation>();
-        a.Play("OpenDoor");
+        Animation anim = event_obj.GetComponent<Animation>();
+        anim.Play("OpenDoor");
         // カギ消す
         GameObject key = event_obj.transform.Find ("door/lock_key").gameObject;
         key.SetActive (false);
