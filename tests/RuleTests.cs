@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The rules, branches and error paths that the jobs rest on, part by part.
+// The rules, branches and error paths that the game rests on, part by part.
 public class RuleTests
 {
 	static bool hint { get { return Game.Find("ground_8").transform.Find("hint").gameObject.activeSelf; } }

@@ -1,13 +1,13 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 12-14: each scenario fired by a tap, as the event map names it, through the effect
+// Each scenario fired by a tap, as the event map names it, through the effect
 // timeline to its onComplete.
 public class ScenarioTests
 {
 	static float angle(string path) { return Game.Find(path).transform.eulerAngles.y; }
 
-	// job 12: the generic scenarios
+	// the generic scenarios
 
 	[Fact]
 	public void A_door_opens_then_its_trigger_event_shows_the_scop()
@@ -74,7 +74,7 @@ public class ScenarioTests
 		Assert.False(Game.Effect);
 	}
 
-	// job 13: the stage puzzles
+	// the stage puzzles
 
 	[Fact]
 	public void Rotating_grounds_turn_a_quarter_and_switch_their_obstacles()
@@ -224,7 +224,7 @@ public class ScenarioTests
 		Assert.False(Game.Effect);
 	}
 
-	// job 14: the last stage
+	// the last stage
 
 	[Fact]
 	public void The_right_flowers_clear_the_areas_one_after_another()

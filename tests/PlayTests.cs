@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test a job of shared/DESIGN.md, from the player stand-in's scenes and typed input.
-public class JobTests
+// One test for each part of the game, from the player stand-in's scenes and typed input.
+public class PlayTests
 {
 	const string Cleared = "{\"dicStageInfo\":{\"stage_1\":{\"stage_id\":\"stage_1\",\"isClear\":true,\"isOpen\":true,\"isMine\":true},"
 		+ "\"stage_2\":{\"stage_id\":\"stage_2\",\"isOpen\":true}},\"dicItem\":{\"hammer\":{\"type\":\"global\",\"name\":\"hammer\"}}}";
