@@ -98,14 +98,14 @@ public class TitleManager : MonoBehaviour {
 	
 	public void GameStart ()
 	{
-		AudioSource sound2 = GameObject.Find ("SoundStart").GetComponent<AudioSource>();
-		sound2.Play();
+		AudioSource startSound = GameObject.Find ("SoundStart").GetComponent<AudioSource>();
+		startSound.Play();
 		StartCoroutine ("FadeOutToGame");
 	}
 	public void GameInitialize ()
 	{
-				AudioSource sound2 = GameObject.Find ("SoundStart").GetComponent<AudioSource>();
-		sound2.Play();
+				AudioSource startSound = GameObject.Find ("SoundStart").GetComponent<AudioSource>();
+		startSound.Play();
 		//settingセーブデータを初期化してしまう
 		string filePath = Application.persistentDataPath + "/Tactics/setting.dat";
 	   	Debug.Log (filePath);
